@@ -1,0 +1,9 @@
+/// <summary>
+/// Empty class with an explicit parameterless constructor; it holds no state.
+/// </summary>
+internal class Placeholder
+{
+    public Placeholder()
+    {
+    }
+}

@@ -1,0 +1,47 @@
+/// <summary>
+/// Values are implicit and sequential, so Type_41 is 30, not 41. The names skip 31 to 40, but the
+/// numbers do not.
+/// </summary>
+public enum SAM_ElementType
+{
+	Type_01,
+	Type_02,
+	Type_03,
+	Type_04,
+	Type_05,
+	Type_06,
+	Type_07,
+	Type_08,
+	Type_09,
+	Type_10,
+	Type_11,
+	Type_12,
+	Type_13,
+	Type_14,
+	Type_15,
+	Type_16,
+	Type_17,
+	Type_18,
+	Type_19,
+	Type_20,
+	Type_21,
+	Type_22,
+	Type_23,
+	Type_24,
+	Type_25,
+	Type_26,
+	Type_27,
+	Type_28,
+	Type_29,
+	Type_30,
+	Type_41,
+	Type_42,
+	Type_43,
+	Type_44,
+	Type_45,
+	Type_46,
+	Type_47,
+	Type_48,
+	Type_49,
+	Type_50
+}
