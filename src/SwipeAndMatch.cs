@@ -208,6 +208,11 @@ public class SwipeAndMatch : MonoBehaviour
 		}
 	}
 	
+	public static void InitLevel( int columns, int rows )
+	{
+		InitLevel( columns, rows, 0 );
+	}
+	
 	public static void InitLevel( int columns, int rows, int maxPiecesInPlay )
 	{
 		if( instance == null )
