@@ -50,6 +50,7 @@ public class Control_Main : MonoBehaviour {
 			}
 			else {
 				script1.SendEvent( "setupFinished" );
+				setupCheckBonusMethod();
 			}
 		}
 	}
