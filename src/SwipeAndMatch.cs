@@ -338,6 +338,10 @@ public class SwipeAndMatch : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 		
+		if( updateAdvancedGUIMethod != null ){
+			updateAdvancedGUIMethod();
+		}
+		
 		// A zero timeScale pauses the timer and ignores touches.
 		if( Time.timeScale == 0f ){
 			return;
@@ -419,6 +423,12 @@ public class SwipeAndMatch : MonoBehaviour
 		}
 	
 		
+	}
+	
+	void OnGUI(){
+		if( onGUIMethod != null ){
+			onGUIMethod();
+		}
 	}
 	
 	void initLevel(){
