@@ -35,11 +35,12 @@ public static class Game
 		switch( words[0] ) {
 		case "touch":
 			Vector2[] points						= rest.Split( ' ', StringSplitOptions.RemoveEmptyEntries ).Select( p => p.Split( ',' ) ).Select( p => new Vector2( float.Parse( p[0] ), float.Parse( p[1] ) ) ).ToArray();
-			for( int i=0; i<=points.Length && points.Length > 0; i++ ) {
-				TouchPhase phase					= i == 0 ? TouchPhase.Began : i < points.Length ? TouchPhase.Moved : TouchPhase.Ended;
-				Input.touches						= new[] { new Touch { position = points[Math.Min( i, points.Length - 1 )], phase = phase } };
+			for( int i=0; i<points.Length; i++ ) {
+				Input.touches						= new[] { new Touch { position = points[i], phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved } };
 				Host.Frame( Step );
 			}
+			Input.touches							= new[] { new Touch { position = points.LastOrDefault(), phase = TouchPhase.Ended } };
+			Host.Frame( Step );
 			Input.touches							= new Touch[0];
 			break;
 		case "click":

@@ -110,10 +110,6 @@ namespace UnityEngine
 			return go;
 		}
 
-		public bool activeSelf {
-			get { return active; }
-		}
-
 		public bool activeInHierarchy {
 			get { return active && ( transform.parent == null || transform.parent.gameObject.activeInHierarchy ); }
 		}

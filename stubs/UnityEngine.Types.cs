@@ -58,10 +58,6 @@ namespace UnityEngine
 		public static implicit operator Vector2( Vector3 v ) {
 			return new Vector2( v.x, v.y );
 		}
-
-		public override string ToString() {
-			return "(" + x.ToString( "F1" ) + ", " + y.ToString( "F1" ) + ", " + z.ToString( "F1" ) + ")";
-		}
 	}
 
 	public struct Quaternion

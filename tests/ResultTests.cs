@@ -4,7 +4,7 @@ using Xunit;
 
 public class ResultTests
 {
-	static PlayMakerFSM Main() {
+	static PlayMakerFSM MainFsm() {
 		return Host.Live<Control_Main>().Single().GetComponent<PlayMakerFSM>();
 	}
 
@@ -20,7 +20,7 @@ public class ResultTests
 			Assert.Equal( move.ToString(), Play.Label( "moves2" ) );
 			Assert.Equal( SwipeAndMatch.CurrentScore.ToString(), Play.Label( "score" ) );
 		}
-		Assert.Equal( SwipeAndMatch.CurrentScore >= 3000 ? "gotoWin" : "gotoFailed", Main().events.Last() );
+		Assert.Equal( SwipeAndMatch.CurrentScore >= 3000 ? "gotoWin" : "gotoFailed", MainFsm().events.Last() );
 	}
 
 	[Fact]
@@ -30,20 +30,20 @@ public class ResultTests
 		GlobalManager.Instance().nMoves				= 1;
 		SwipeAndMatch.CurrentScore					= 5000 - 3 * kind[0].Value;
 		Game.Do( Play.Touch( kind.Take( 3 ) ) );
-		Assert.Equal( "gotoWin", Main().events.Last() );
-		Assert.Equal( 2, Main().FsmVariables.GetFsmInt( "stageValue" ).Value );
+		Assert.Equal( "gotoWin", MainFsm().events.Last() );
+		Assert.Equal( 2, MainFsm().FsmVariables.GetFsmInt( "stageValue" ).Value );
 
 		Play.Stage( stage: 2 );
 		GlobalManager.Instance().nMoves				= 1;
 		Game.Do( Play.Touch( Play.Kind().Take( 3 ) ) );
-		Assert.Equal( "gotoFailed", Main().events.Last() );
+		Assert.Equal( "gotoFailed", MainFsm().events.Last() );
 		Assert.Equal( "life=2 stage=2", Play.Saved() );
 		Assert.Equal( 2, Icons() );
 
 		Play.Stage( life: 1 );
 		GlobalManager.Instance().nMoves				= 1;
 		Game.Do( Play.Touch( Play.Kind().Take( 3 ) ) );
-		Assert.Equal( "gotoFailed2", Main().events.Last() );
+		Assert.Equal( "gotoFailed2", MainFsm().events.Last() );
 		Assert.Equal( "life=0 stage=1", Play.Saved() );
 		Assert.Equal( 0, Icons() );
 	}

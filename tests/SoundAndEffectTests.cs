@@ -36,6 +36,6 @@ public class SoundAndEffectTests
 		}
 		Transform[] spawned							= Host.Live<Transform>().Where( t => t.gameObject.name.EndsWith( "(Clone)" ) ).ToArray();
 		Assert.Equal( new[] { "explosion1(Clone)", "explosion2(Clone)", "end1(Clone)" }, spawned.Select( t => t.gameObject.name ) );
-		Assert.All( spawned, t => Assert.Equal( ( 8, at.ToString() ), ( t.gameObject.layer, t.position.ToString() ) ) );
+		Assert.All( spawned, t => Assert.Equal( ( 8, at ), ( t.gameObject.layer, t.position ) ) );
 	}
 }
