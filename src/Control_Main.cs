@@ -13,7 +13,7 @@ public class Control_Main : MonoBehaviour {
 	public UILabel					label_moves2;
 	public UILabel					label_score;
 
-	public GameObject[]				arrLifeSprite				= new GameObject[3]; 
+	public GameObject[]				arrLifeSprite				= new GameObject[GlobalManager.nTotalLife]; 
 
 	//---------------------------------------------------------------
 	// LIFE CYCLE

@@ -19,8 +19,8 @@ public class GlobalManager : MonoBehaviour {
 	/// <summary>
 	/// Indexed by stage minus one, so both arrays need totalstage entries.
 	/// </summary>
-	int[]							arrTarget						= new int[5]; 
-	int[]							arrMoves						= new int[5]; 
+	int[]							arrTarget						= new int[totalstage]; 
+	int[]							arrMoves						= new int[totalstage]; 
 
 	//---------------------------------------------------------------
 	// PUBLIC FUNCTION
@@ -57,7 +57,7 @@ public class GlobalManager : MonoBehaviour {
 		// GetInt returns 0 for a missing key, so a first run or zero saved lives restores 3 lives.
 		int myLife											= PlayerPrefs.GetInt( "life" );
 		if( myLife <= 0 ) {
-			PlayerPrefs.SetInt( "life", 3 );
+			PlayerPrefs.SetInt( "life", nTotalLife );
 		}
 
 		int myStage											= PlayerPrefs.GetInt( "stage" );
