@@ -3,7 +3,7 @@ using UnityEngine;
 public class Control_BtnStart : MonoBehaviour {
 	public GameObject				startcontrolobj;
 
-	PlayMakerFSM					script1;
+	PlayMakerFSM					fsm;
 
 	//---------------------------------------------------------------
 	// LIFE CYCLE
@@ -11,7 +11,7 @@ public class Control_BtnStart : MonoBehaviour {
 	void Start() {
 		// Without an assigned object, clicks do nothing.
 		if( startcontrolobj != null ) {
-			script1					= startcontrolobj.GetComponent<PlayMakerFSM>();
+			fsm						= startcontrolobj.GetComponent<PlayMakerFSM>();
 		}
 	}
 
@@ -19,8 +19,8 @@ public class Control_BtnStart : MonoBehaviour {
 	void OnClick() {
 
 		// The event name must match a transition in that state machine.
-		if( script1 != null ) {
-			script1.SendEvent( "gotoNextDialog" );
+		if( fsm != null ) {
+			fsm.SendEvent( "gotoNextDialog" );
 		}
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// win, retry or game over through the state machine.
 /// </summary>
 public class Control_Main : MonoBehaviour {
-	PlayMakerFSM					script1;
+	PlayMakerFSM					fsm;
 
 	public UILabel					label_target1;
 	public UILabel					label_target2;
@@ -20,7 +20,7 @@ public class Control_Main : MonoBehaviour {
 	//---------------------------------------------------------------
 	void Awake() {
 
-		script1						= (PlayMakerFSM)this.gameObject.transform.GetComponent<PlayMakerFSM>();
+		fsm							= this.gameObject.transform.GetComponent<PlayMakerFSM>();
 
 
 	}
@@ -35,21 +35,21 @@ public class Control_Main : MonoBehaviour {
 		GlobalManager.Instance().setCurrTarget();
 		GlobalManager.Instance().setCurrMoves();
 
-		label_target1.text									= (GlobalManager.Instance().getCurrTarget()).ToString();
-		label_target2.text									= (GlobalManager.Instance().getCurrTarget()).ToString();
+		label_target1.text									= GlobalManager.Instance().getCurrTarget().ToString();
+		label_target2.text									= GlobalManager.Instance().getCurrTarget().ToString();
 
 		label_moves1.text									= GlobalManager.Instance().getCurrMoves().ToString();
 		label_moves2.text									= GlobalManager.Instance().getCurrMoves().ToString();
 
 		UpdateLifePanel();
-		if( script1 != null ) {
+		if( fsm != null ) {
 			// With no lives left, setup is skipped and the state machine goes straight to the
 			// final failure state.
 			if( GlobalManager.Instance().nLife <= 0 ) {
-				script1.SendEvent( "gotoFailed2" );
+				fsm.SendEvent( "gotoFailed2" );
 			}
 			else {
-				script1.SendEvent( "setupFinished" );
+				fsm.SendEvent( "setupFinished" );
 				setupCheckBonusMethod();
 			}
 		}
@@ -75,11 +75,11 @@ public class Control_Main : MonoBehaviour {
 		if( GlobalManager.Instance().nMoves <= 0 ) {
 			// Meeting the target exactly counts as a win, e.g. 3000 of 3000 on stage 1.
 			if( GlobalManager.Instance().nScore >= GlobalManager.Instance().nTarget ) {
-				if( script1 != null ) {
+				if( fsm != null ) {
 					// The stage number is handed to the state machine before the win event is
 					// sent.
-					script1.FsmVariables.GetFsmInt( "stageValue" ).Value = GlobalManager.Instance().nCurrStage;
-					script1.SendEvent( "gotoWin" );
+					fsm.FsmVariables.GetFsmInt( "stageValue" ).Value = GlobalManager.Instance().nCurrStage;
+					fsm.SendEvent( "gotoWin" );
 				}
 			}
 			else {
@@ -88,13 +88,13 @@ public class Control_Main : MonoBehaviour {
 				UpdateLifePanel();
 
 				if( GlobalManager.Instance().nLife > 0 ) {
-					if( script1 != null ) {
-						script1.SendEvent( "gotoFailed" );
+					if( fsm != null ) {
+						fsm.SendEvent( "gotoFailed" );
 					}
 				}
 				else {
-					if( script1 != null ) {
-						script1.SendEvent( "gotoFailed2" );
+					if( fsm != null ) {
+						fsm.SendEvent( "gotoFailed2" );
 					}
 				}
 			}
