@@ -599,7 +599,7 @@ public class SwipeAndMatch : MonoBehaviour
 		if( currentSelections.Count > 2 )
 		{
 
-			int T=0;
+			int chainScore=0;
 			for( int i=0; i<currentSelections.Count; i++ )
 			{
 				// A negative gp.x means the position matched no grid cell, and that tile is
@@ -609,10 +609,10 @@ public class SwipeAndMatch : MonoBehaviour
 				{
 					gridDescriptor[gp.x, gp.y] = 0;
 					CurrentScore += PlayingPieces[gp.x,gp.y].pieceScript.data.Points;
-					T += PlayingPieces[gp.x,gp.y].pieceScript.data.Points;
+					chainScore += PlayingPieces[gp.x,gp.y].pieceScript.data.Points;
 					
 					// Only the last tile in the chain shows a popup, and it carries the running
-					// total T for the whole chain.
+					// total chainScore for the whole chain.
 					if (i==currentSelections.Count-1) {
 						GameObject popscore = Instantiate (popscorePrefab, PlayingPieces [gp.x, gp.y].Piece.transform.position, Quaternion.identity) as GameObject;
 					
@@ -627,9 +627,9 @@ public class SwipeAndMatch : MonoBehaviour
 
 							popscoreFSM.FsmVariables.GetFsmVector3("vPopScoreMove").Value = temp;	//ポップスコアの表示位置
 						}
-						Control_PopScore _Control_PopScore = popscore.GetComponent<Control_PopScore>();
-						if( _Control_PopScore != null ){
-							_Control_PopScore.setScore1 (T);	//ポップスコアのスコアの表示内容
+						Control_PopScore popscoreControl = popscore.GetComponent<Control_PopScore>();
+						if( popscoreControl != null ){
+							popscoreControl.setScore1 (chainScore);	//ポップスコアのスコアの表示内容
 						}
 					}
 					
