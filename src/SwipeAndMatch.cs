@@ -400,7 +400,14 @@ public class SwipeAndMatch : MonoBehaviour
 			}
 			else
 			{
-				touch = Input.touches[fingerIndex];
+				// fingerIndex holds the tracked finger's id, not its place among the touches.
+				for( int i=0; i<Input.touchCount; i++ )
+				{
+					if( Input.touches[i].fingerId == fingerIndex )
+					{
+						touch = Input.touches[i];
+					}
+				}
 				
 				// Lifting or cancelling the tracked finger frees it for the next touch and
 				// resolves the chain.

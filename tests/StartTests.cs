@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,6 +69,17 @@ public class StartTests
 		Assert.Equal( points.ToString(), Host.Live<Control_PopScore>().Single().label_score.text );
 		Assert.All( SwipeAndMatch.PlayingPieces.Cast<SAM_PlayingPiece>(), p => Assert.False( p.pieceScript.Moving ) );
 		Assert.Equal( 36, Host.Live<SAM_GameElement>().Count );
+
+		// A second finger, the first one lifted, is followed by its id.
+		kind										= Play.Kind();
+		points										+= kind[0].Value * 3;
+		for( int i=0; i<4; i++ ) {
+			TouchPhase phase						= i == 0 ? TouchPhase.Began : i < 3 ? TouchPhase.Moved : TouchPhase.Ended;
+			Input.touches							= new[] { new Touch { fingerId = 1, position = Camera.main.WorldToScreenPoint( kind[Math.Min( i, 2 )].Piece.transform.position ), phase = phase } };
+			Host.Frame( Game.Step );
+		}
+		Input.touches								= new Touch[0];
+		Assert.Equal( points, SwipeAndMatch.CurrentScore );
 	}
 
 	[Fact]
