@@ -14,7 +14,8 @@ public class GridPoint {
 	}
 	
 	public override int GetHashCode(){
-		return base.GetHashCode();
+		// Equal points, compared by value, give equal hashes.
+		return x ^ (y << 16);
 	}
 	
 	/// <summary>

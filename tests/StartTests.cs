@@ -56,6 +56,8 @@ public class StartTests
 				Assert.Equal( e.data.NormalMaterial, e.gameObject.GetComponentInChildren<UISprite>().spriteName );
 			}
 		}
+		HashSet<GridPoint> cells					= new HashSet<GridPoint>( pieces.Cast<SAM_PlayingPiece>().Select( p => SAM_GridPositions.GetGridPosition( p.Piece.transform.position ) ) );
+		Assert.Contains( new GridPoint { x = 2, y = 3 }, cells );
 	}
 
 	[Fact]
