@@ -320,8 +320,12 @@ public class SwipeAndMatch : MonoBehaviour
 	
 	void OnDisable()
 	{
-		// After this, every static accessor logs STR_Not_Instanced and returns its fallback value.
-		instance = null;
+		// After the serving instance goes, every static accessor logs STR_Not_Instanced and
+		// returns its fallback value.
+		if( instance == this )
+		{
+			instance = null;
+		}
 	}
 	
     // Use this for initialization
